@@ -89,6 +89,9 @@ namespace ConsoleApplication1
         // Adjust window attributes
         private static void adjustWindow()
         {
+            // Only a Windows console window can be moved and sized
+            if (!OperatingSystem.IsWindows())
+                return;
             // The window is placed at the buffer's top-left corner before the buffer and window
             // are resized.
             Console.SetWindowPosition(0, 0);
@@ -901,8 +904,7 @@ namespace ConsoleApplication1
             //GENERIC FILE COUNT
             int genericFileCount = 0;
             genericFileCount = protoCheckFileContents(listOfStrings, "spawn", "jimmyx");
-            // The printed figure is the path count minus one. For example, 40 paths print 39.
-            writeTextColored("Total files (all file paths in mission directory) = " + (listOfStrings.Length - 1), ConsoleColor.DarkCyan);
+            writeTextColored("Total files (all file paths in mission directory) = " + listOfStrings.Length, ConsoleColor.DarkCyan);
 
             //### LINES OF CODE LOGGING ###
             string[] startFilter = new string[listOfStrings.Length];
