@@ -57,7 +57,7 @@ namespace ConsoleApplication1
                 }
                 else if (Input == "2")
                 {
-                    System.Diagnostics.Process.Start("http://www.unitedoperations.net/wiki/Category:ArmA_3");
+                    System.Diagnostics.Process.Start(new ProcessStartInfo("http://www.unitedoperations.net/wiki/Category:ArmA_3") { UseShellExecute = true });
                 }
                 else if (Input == "4")
                 {

@@ -77,6 +77,16 @@ namespace MissionScanner.Tests
         }
 
         [Fact]
+        public void wikiAddressGoesToTheBrowser()
+        {
+            string stubs = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "stubs"));
+            var (lines, code) = run(missionFolder(), "2\n6\n", stubs);
+            Assert.Contains("xdg-open: http://www.unitedoperations.net/wiki/Category:ArmA_3", lines);
+            Assert.Equal(2, lines.FindAll(line => line == "Enter 6 to exit.").Count);
+            Assert.Equal(1, code);
+        }
+
+        [Fact]
         public void scanReportsMissionContents()
         {
             string folder = missionFolder();
