@@ -21,6 +21,8 @@ namespace ConsoleApplication1
         // main program
         static int Main(string[] args)
         {
+            // Print exit when the console is closing
+            AppDomain.CurrentDomain.ProcessExit += CurrentDomain_ProcessExit;
             adjustWindow();
             Console.WriteLine("Arma 3 Mission Scanner [Version 1.0 alpha]");
             Console.WriteLine("Copyright 2014 All rights reserved.");

@@ -64,7 +64,7 @@ namespace MissionScanner.Tests
             Assert.Contains("Software written by RenlaNor-", lines);
             Assert.Contains("Feature not implemented yet...", lines);
             Assert.Contains("Unexpected response my friend!", lines);
-            Assert.Contains("Have a great day...", lines);
+            Assert.Equal(new[] { "Have a great day...", "exit", "" }, lines.GetRange(lines.Count - 3, 3));
             Assert.Equal(1, code);
         }
 
