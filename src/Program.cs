@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
 using System.Threading.Tasks;
@@ -100,7 +101,7 @@ namespace ConsoleApplication1
             // The buffer is set larger than the window first, because SetWindowSize throws if the
             // window would exceed the buffer.
             Console.SetBufferSize(200, 300);
-            Console.SetWindowSize(122, 54);
+            Console.SetWindowSize(Math.Min(122, Console.LargestWindowWidth), Math.Min(54, Console.LargestWindowHeight));
         }
 
         // Output debug debugInformation
@@ -622,7 +623,7 @@ namespace ConsoleApplication1
                 {
                     if (subDevice != null)
                     {
-                        dirsAll2 = Directory.GetDirectories(subDevice);
+                        dirsAll2 = dirsAll2.Concat(Directory.GetDirectories(subDevice)).ToArray();
                         foreach (string val in dirsAll2)
                         {
                             if (val != null)
@@ -640,7 +641,7 @@ namespace ConsoleApplication1
                 {
                     if (subDevice != null)
                     {
-                        dirsAll3 = Directory.GetDirectories(subDevice);
+                        dirsAll3 = dirsAll3.Concat(Directory.GetDirectories(subDevice)).ToArray();
                         foreach (string val in dirsAll3)
                         {
                             if (val != null)
@@ -662,7 +663,7 @@ namespace ConsoleApplication1
                 {
                     if (subDevice != null)
                     {
-                        dirsAll4 = Directory.GetDirectories(subDevice);
+                        dirsAll4 = dirsAll4.Concat(Directory.GetDirectories(subDevice)).ToArray();
                         foreach (string val in dirsAll4)
                         {
                             if (val != null)
@@ -684,7 +685,7 @@ namespace ConsoleApplication1
                 {
                     if (subDevice != null)
                     {
-                        dirsAll5 = Directory.GetDirectories(subDevice);
+                        dirsAll5 = dirsAll5.Concat(Directory.GetDirectories(subDevice)).ToArray();
                         foreach (string val in dirsAll5)
                         {
                             if (val != null)
@@ -706,7 +707,7 @@ namespace ConsoleApplication1
                 {
                     if (subDevice != null)
                     {
-                        dirsAll6 = Directory.GetDirectories(subDevice);
+                        dirsAll6 = dirsAll6.Concat(Directory.GetDirectories(subDevice)).ToArray();
                         foreach (string val in dirsAll6)
                         {
                             if (val != null)
@@ -1042,7 +1043,7 @@ namespace ConsoleApplication1
             // appears. The result then depends only on the absence of the "= false" and "= 0"
             // forms. Matching is case-sensitive.
             if (((checkFileContents(listOfStrings, "disabledai = 1")) || (checkFileContents(listOfStrings, "disabledAi = 1")) || (checkFileContents(listOfStrings, "disabledAi = true")) || (checkFileContents(listOfStrings, "disabledAi")) || (checkFileContents(listOfStrings, "disabledAI")))
-                && !((checkFileContents(listOfStrings, "disabledAi = false")) || (checkFileContents(listOfStrings, "disabledAi = 0"))))
+                && !((checkFileContents(listOfStrings, "disabledAi = false")) || (checkFileContents(listOfStrings, "disabledAi = 0")) || (checkFileContents(listOfStrings, "disabledAI = false")) || (checkFileContents(listOfStrings, "disabledAI = 0"))))
             {
                 writeTextColored("Content PASSED: ai disabled!", ConsoleColor.DarkGreen);
             }
@@ -1058,9 +1059,7 @@ namespace ConsoleApplication1
             {
                 writeTextColored("Content may have FAILED: no loading screen image call detected!", ConsoleColor.Yellow);
             }
-            // "base" appears inside many words, so almost any file containing it makes this check
-            // pass.
-            if (checkFileContents(listOfStrings, "respawn =") || checkFileContents(listOfStrings, "respawn=") || checkFileContents(listOfStrings, "base"))
+            if (checkFileContents(listOfStrings, "respawn =") || checkFileContents(listOfStrings, "respawn="))
             {
                 writeTextColored("Content PASSED: respawn detected!", ConsoleColor.DarkGreen);
             }

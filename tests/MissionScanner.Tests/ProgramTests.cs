@@ -130,6 +130,23 @@ namespace MissionScanner.Tests
         }
 
         [Fact]
+        public void scanReachesNestedFoldersOfEverySiblingAndReadsSettingsAsWritten()
+        {
+            string folder = missionFolder();
+            write(folder, "description.ext", "disabledAI = 0;\n");
+            write(folder, "init.sqf", "// database\n");
+            write(folder, "scripts/a/b/c/x.sqf", "[] execVM \"x.sqf\";\n");
+            write(folder, "scripts/d/e/f/y.sqf", "[] execVM \"y.sqf\";\n");
+
+            var (lines, code) = run(folder, "1\n6\n");
+            Assert.Contains("Function calls (execVM execute virtual machine) = 2", lines);
+            Assert.Contains("Total files (all file paths in mission directory) = 4", lines);
+            Assert.Contains("Content may have FAILED: ai not disabled!", lines);
+            Assert.Contains("Content may have FAILED: no respawn detected!", lines);
+            Assert.Equal(1, code);
+        }
+
+        [Fact]
         public void scanOfEmptyFolderFailsDependencies()
         {
             var (lines, code) = run(missionFolder(), "1\n6\n");
