@@ -17,6 +17,7 @@ namespace ConsoleApplication1
         public static bool DEBUG = false;
         public static bool PAUSES = false;
         public static bool programRunning = false;
+        private static int runNumber = 0;
         #endregion
 
         // main program
@@ -205,6 +206,8 @@ namespace ConsoleApplication1
                     // Check if file is valid
                     if (File.ReadAllText(theFile).Length > 1)
                         checkString = File.ReadAllText(theFile);
+                    else
+                        checkString = "";
 
                     // Found and print the keyword(s)
                     string keyWordValue = testAnalyzer4(checkString, firstWord, secondWord);
@@ -367,6 +370,8 @@ namespace ConsoleApplication1
         // This program will exit if the analysis is still running after ten seconds
         private static async void timeOperation()
         {
+            // Remember which run this watchdog times
+            int run = runNumber;
             // 100 sleeps of 100 ms give ten seconds. The method has no await, so it runs
             // synchronously on the task's thread.
             for (int t = 0; t < 100; t++)
@@ -375,8 +380,8 @@ namespace ConsoleApplication1
 
             }
             // programRunning is cleared at the end of testAll. A watchdog that wakes after a
-            // finished run therefore does nothing.
-            if (programRunning)
+            // finished run, or during a later run, therefore does nothing.
+            if (programRunning && run == runNumber)
             {
                 Console.WriteLine("The program is taking too long to execute! Exiting out!");
                 Thread.Sleep(1000);
@@ -390,6 +395,7 @@ namespace ConsoleApplication1
         {
             // The watchdog starts before testAll so that it times the whole analysis. Each run
             // from the menu starts its own watchdog.
+            runNumber++;
             Task t2 = new Task(timeOperation);
             t2.Start();
 
@@ -1051,7 +1057,7 @@ namespace ConsoleApplication1
                 writeTextColored("Content may have FAILED: ai not disabled!", ConsoleColor.Yellow);
             // Either spelling passes. Both are exact, case-sensitive substrings including the
             // space before "=".
-            if (checkFileContents(listOfStrings, "loadScreen =") || (checkFileContents(listOfStrings, "loadccreen =")))
+            if (checkFileContents(listOfStrings, "loadScreen =") || (checkFileContents(listOfStrings, "loadscreen =")))
             {
                 writeTextColored("Content PASSED: loadscreen image call detected!", ConsoleColor.DarkGreen);
             }
