@@ -105,7 +105,7 @@ namespace ConsoleApplication1
             Console.SetWindowSize(Math.Min(122, Console.LargestWindowWidth), Math.Min(54, Console.LargestWindowHeight));
         }
 
-        // Output debug debugInformation
+        // Output debug information
         private static void debugInformation(string[] list)
         {
             foreach (string line in list)
@@ -195,7 +195,7 @@ namespace ConsoleApplication1
         private static void returnKeyWordFromAllFilePaths(string[] listOfAllFilePaths, string firstWord, string secondWord, string descriptionText)
         {
             string checkString = "";
-            bool found = true;
+            bool notFound = true;
 
             // Start analyzing each file for key words
             foreach (string theFile in listOfAllFilePaths)
@@ -210,20 +210,20 @@ namespace ConsoleApplication1
                         checkString = "";
 
                     // Found and print the keyword(s)
-                    string keyWordValue = testAnalyzer4(checkString, firstWord, secondWord);
+                    string keyWordValue = returnKeyWordValue(checkString, firstWord, secondWord);
 
                     // Check if a keywordis found
                     if (keyWordValue.Length > 1)
                     {
                         writeTextColored(descriptionText + keyWordValue, ConsoleColor.Magenta);
-                        found = false;
+                        notFound = false;
                     }
                 }
 
 
             }
             // Check if the key value has not been found
-            if (found == true)
+            if (notFound == true)
                 writeTextColored(descriptionText + "not found!", ConsoleColor.Yellow);
 
 
@@ -396,8 +396,8 @@ namespace ConsoleApplication1
             // The watchdog starts before testAll so that it times the whole analysis. Each run
             // from the menu starts its own watchdog.
             runNumber++;
-            Task t2 = new Task(timeOperation);
-            t2.Start();
+            Task watchdog = new Task(timeOperation);
+            watchdog.Start();
 
             try
             {
@@ -456,9 +456,9 @@ namespace ConsoleApplication1
             return result;
         }
         // Check to see if string is in line
-        private static bool checkLineForCheckPhrase(string checkString, string checkPhrase)
+        private static bool checkLineForCheckPhrase(string file, string checkPhrase)
         {
-            if (File.ReadAllText(checkString).Contains(checkPhrase))
+            if (File.ReadAllText(file).Contains(checkPhrase))
                 return true;
             else return false;
         }
@@ -481,16 +481,16 @@ namespace ConsoleApplication1
         {
             int countCheckKeywords = 0;
             // Iterate through list of strings
-            foreach (string checkString in listOfStrings)
+            foreach (string file in listOfStrings)
             {
                 string analyzedCode = "";
-                if (checkString != null)
+                if (file != null)
                 {
                     // The avoid pattern is tested against the path and the content together. A hit
                     // anywhere excludes the whole file from the count.
-                    if (!checkForCheckPhrase(checkString + " " + File.ReadAllText(checkString), avoidPhrase))
+                    if (!checkForCheckPhrase(file + " " + File.ReadAllText(file), avoidPhrase))
                     {
-                        analyzedCode = File.ReadAllText(checkString);
+                        analyzedCode = File.ReadAllText(file);
                         // Every regex occurrence is counted, including one that is part of a
                         // longer word.
                         foreach (Match match in Regex.Matches(analyzedCode, checkPhrase))
@@ -528,12 +528,12 @@ namespace ConsoleApplication1
             string analyzedCode = "";
 
             // Iterate through list of strings
-            foreach (string checkString in listOfStrings)
+            foreach (string file in listOfStrings)
             {
-                if (checkString != null)
+                if (file != null)
                 {
                     analyzedCode = "";
-                    analyzedCode = File.ReadAllText(checkString);
+                    analyzedCode = File.ReadAllText(file);
                     // The count is the total number of regex matches across all non-null files.
                     // avoidPhrase has no effect here.
                     countCheckKeywords += Regex.Matches(analyzedCode, checkPhrase).Count;
@@ -545,18 +545,18 @@ namespace ConsoleApplication1
 
 
         // This method will analyze and return all files and count lines of code
-        private static int checkFileForContentExcludingPhrase2(string[] listOfStrings, string checkPhrase)
+        private static int countPhraseInFiles(string[] listOfStrings, string checkPhrase)
         {
             int countCheckKeywords = 0;
 
             // Iterate through list of strings
             string analyzedCode = "";
-            foreach (string checkString in listOfStrings)
+            foreach (string file in listOfStrings)
             {
-                if (checkString != null)
+                if (file != null)
                 {
                     analyzedCode = "";
-                    analyzedCode = File.ReadAllText(checkString);
+                    analyzedCode = File.ReadAllText(file);
                     // The result is the number of matches, not the number of lines. With ";" as
                     // the pattern, two statements on one line count as two.
                     countCheckKeywords += Regex.Matches(analyzedCode, checkPhrase).Count;
@@ -603,13 +603,13 @@ namespace ConsoleApplication1
                 // start at index 1.
                 altDirectoriesList[dirCount] = val;
             }
-            foreach (string device in dirsAll)
+            foreach (string directory in dirsAll)
             {
-                if (device != null)
+                if (directory != null)
                 {
                     // Each nested level goes one directory deeper, up to seven levels below the
                     // working directory. Anything deeper is not listed.
-                    dirsAll1 = Directory.GetDirectories(device);
+                    dirsAll1 = Directory.GetDirectories(directory);
                     foreach (string val in dirsAll1)
                     {
                         if (val != null)
@@ -625,11 +625,11 @@ namespace ConsoleApplication1
                         }
                     }
                 }
-                foreach (string subDevice in dirsAll1)
+                foreach (string subDirectory in dirsAll1)
                 {
-                    if (subDevice != null)
+                    if (subDirectory != null)
                     {
-                        dirsAll2 = dirsAll2.Concat(Directory.GetDirectories(subDevice)).ToArray();
+                        dirsAll2 = dirsAll2.Concat(Directory.GetDirectories(subDirectory)).ToArray();
                         foreach (string val in dirsAll2)
                         {
                             if (val != null)
@@ -643,11 +643,11 @@ namespace ConsoleApplication1
                         }
                     }
                 }
-                foreach (string subDevice in dirsAll2)
+                foreach (string subDirectory in dirsAll2)
                 {
-                    if (subDevice != null)
+                    if (subDirectory != null)
                     {
-                        dirsAll3 = dirsAll3.Concat(Directory.GetDirectories(subDevice)).ToArray();
+                        dirsAll3 = dirsAll3.Concat(Directory.GetDirectories(subDirectory)).ToArray();
                         foreach (string val in dirsAll3)
                         {
                             if (val != null)
@@ -665,11 +665,11 @@ namespace ConsoleApplication1
                         }
                     }
                 }
-                foreach (string subDevice in dirsAll3)
+                foreach (string subDirectory in dirsAll3)
                 {
-                    if (subDevice != null)
+                    if (subDirectory != null)
                     {
-                        dirsAll4 = dirsAll4.Concat(Directory.GetDirectories(subDevice)).ToArray();
+                        dirsAll4 = dirsAll4.Concat(Directory.GetDirectories(subDirectory)).ToArray();
                         foreach (string val in dirsAll4)
                         {
                             if (val != null)
@@ -687,11 +687,11 @@ namespace ConsoleApplication1
                         }
                     }
                 }
-                foreach (string subDevice in dirsAll4)
+                foreach (string subDirectory in dirsAll4)
                 {
-                    if (subDevice != null)
+                    if (subDirectory != null)
                     {
-                        dirsAll5 = dirsAll5.Concat(Directory.GetDirectories(subDevice)).ToArray();
+                        dirsAll5 = dirsAll5.Concat(Directory.GetDirectories(subDirectory)).ToArray();
                         foreach (string val in dirsAll5)
                         {
                             if (val != null)
@@ -709,11 +709,11 @@ namespace ConsoleApplication1
                         }
                     }
                 }
-                foreach (string subDevice in dirsAll5)
+                foreach (string subDirectory in dirsAll5)
                 {
-                    if (subDevice != null)
+                    if (subDirectory != null)
                     {
-                        dirsAll6 = dirsAll6.Concat(Directory.GetDirectories(subDevice)).ToArray();
+                        dirsAll6 = dirsAll6.Concat(Directory.GetDirectories(subDirectory)).ToArray();
                         foreach (string val in dirsAll6)
                         {
                             if (val != null)
@@ -819,18 +819,18 @@ namespace ConsoleApplication1
             // nulls in the input are compacted away. For example, {"a.sqf", "m.sqm"} with "sqm"
             // gives {"a.sqf", null}.
             string[] listMerger = new string[listOfStrings.Length];
-            foreach (string checkString in listOfStrings)
+            foreach (string file in listOfStrings)
             {
-                if (checkString != null)
+                if (file != null)
                 {
                     // Checks for avoid phrase
-                    if (checkString.Contains(avoidPhrase))
+                    if (file.Contains(avoidPhrase))
                     {
 
                     }
                     else
                     {
-                        listMerger[count] = checkString;
+                        listMerger[count] = file;
                     }
                     count++;
                 }
@@ -926,7 +926,7 @@ namespace ConsoleApplication1
 
             int startFilterCount = 0;
             // Each semicolon counts as one line of code.
-            startFilterCount = checkFileForContentExcludingPhrase2(startFilter, ";");
+            startFilterCount = countPhraseInFiles(startFilter, ";");
 
             // Write line count
             writeTextColored("Lines of code not counting mission.sqm = " + startFilterCount, ConsoleColor.DarkCyan);
@@ -1139,8 +1139,8 @@ namespace ConsoleApplication1
             Console.ForegroundColor = original;
         }
 
-        // Lexical analyzer (tokenizer)
-        static private string testAnalyzer4(string theSentenceToSearch, string firstKeyWord, string secondKeyWord)
+        // Returns the value that stands between two keywords
+        static private string returnKeyWordValue(string theSentenceToSearch, string firstKeyWord, string secondKeyWord)
         {
             // Text shorter than three characters skips the regex and yields an empty string, the
             // same as "not found".
@@ -1170,19 +1170,19 @@ namespace ConsoleApplication1
             // Analyze names chars 
             string[] printArray;
             int val;
-            foreach (string trim in list)
+            foreach (string line in list)
             {
-                if (trim != null)
+                if (line != null)
                 {
                     // Splitting on \W yields empty strings wherever two separators are next to
                     // each other, and those empty strings are printed too.
-                    printArray = Regex.Split(trim, @"\W");
-                    foreach (string trimming in printArray)
+                    printArray = Regex.Split(line, @"\W");
+                    foreach (string token in printArray)
                     {
-                        if (trimming != null)
+                        if (token != null)
                         {
-                            Console.WriteLine(trimming);
-                            if (int.TryParse(trimming, out val))
+                            Console.WriteLine(token);
+                            if (int.TryParse(token, out val))
                             {
                             }
                         }
