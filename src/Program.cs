@@ -61,7 +61,7 @@ namespace ConsoleApplication1
                 }
                 else if (Input == "2")
                 {
-                    System.Diagnostics.Process.Start(new ProcessStartInfo("http://www.unitedoperations.net/wiki/Category:ArmA_3") { UseShellExecute = true });
+                    Process.Start(new ProcessStartInfo("http://www.unitedoperations.net/wiki/Category:ArmA_3") { UseShellExecute = true });
                 }
                 else if (Input == "4")
                 {
@@ -312,8 +312,7 @@ namespace ConsoleApplication1
                     }
                 }
             }
-            string[] returnFileNames = copyArray(noEmptyValues);
-            return returnFileNames;
+            return copyArray(noEmptyValues);
         }
 
         // This program will return an array with all paths of all files inside mission folder
@@ -361,8 +360,7 @@ namespace ConsoleApplication1
             }
 
 
-            string[] returnFiles = copyArray(noEmptyValues);
-            return returnFiles;
+            return copyArray(noEmptyValues);
         }
 
 
@@ -523,8 +521,6 @@ namespace ConsoleApplication1
         private static int checkFileForContentExcludingPhrase(string[] listOfStrings, string checkPhrase, string avoidPhrase)
         {
             int countCheckKeywords = 0;
-            int count = 0;
-            string wholeFile = "";
             string analyzedCode = "";
 
             // Iterate through list of strings
@@ -532,7 +528,6 @@ namespace ConsoleApplication1
             {
                 if (file != null)
                 {
-                    analyzedCode = "";
                     analyzedCode = File.ReadAllText(file);
                     // The count is the total number of regex matches across all non-null files.
                     // avoidPhrase has no effect here.
@@ -555,7 +550,6 @@ namespace ConsoleApplication1
             {
                 if (file != null)
                 {
-                    analyzedCode = "";
                     analyzedCode = File.ReadAllText(file);
                     // The result is the number of matches, not the number of lines. With ";" as
                     // the pattern, two statements on one line count as two.
@@ -581,15 +575,11 @@ namespace ConsoleApplication1
             // Declare local function variables
             string[] dirsAll = new string[1024];
             string[] dirsAll1 = new string[1024];
-            string[] dirsAll2 = new string[1024];
-            string[] dirsAll3 = new string[1024];
-            string[] dirsAll4 = new string[1024];
-            string[] dirsAll5 = new string[1024];
-            string[] dirsAll6 = new string[1024];
-            string[] dirsAll7 = new string[1024];
-            string[] dirsAll8 = new string[1024];
-            string[] dirsAll9 = new string[1024];
-            string[] directoriesList = new string[1024];
+            string[] dirsAll2 = new string[0];
+            string[] dirsAll3 = new string[0];
+            string[] dirsAll4 = new string[0];
+            string[] dirsAll5 = new string[0];
+            string[] dirsAll6 = new string[0];
             string[] altDirectoriesList = new string[1024];
 
             // Get first directory that the current working directory is in
@@ -786,8 +776,6 @@ namespace ConsoleApplication1
         // Check if something has already been logged
         private static bool checkAlreadyLogged(string what, string[] list)
         {
-            bool beenLogged = false;
-
             // Check for valid what state
             foreach (string line in list)
             {
@@ -799,10 +787,6 @@ namespace ConsoleApplication1
                     }
                 }
             }
-
-            // Return for valid what state
-            if (beenLogged)
-                return false;
 
             // Return false if not valid
             return false;
@@ -1148,14 +1132,12 @@ namespace ConsoleApplication1
                 return "";
             try
             {
-                string str = theSentenceToSearch;
                 // The keywords are joined into a regex without escaping, so any regex
                 // metacharacter in them changes the pattern. The lazy group stops at the first
                 // following secondKeyWord. For example, searching 'briefingName="Op";' with
                 // "briefingName" and ";" gives '="Op"'. With no match, Groups[1].Value is an empty
                 // string.
-                string match = Regex.Match(str, firstKeyWord + "(.+?)" + secondKeyWord).Groups[1].Value;
-                return match;
+                return Regex.Match(theSentenceToSearch, firstKeyWord + "(.+?)" + secondKeyWord).Groups[1].Value;
             }
             catch
             {
