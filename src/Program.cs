@@ -575,11 +575,6 @@ namespace ConsoleApplication1
             // Declare local function variables
             string[] dirsAll = new string[1024];
             string[] dirsAll1 = new string[1024];
-            string[] dirsAll2 = new string[0];
-            string[] dirsAll3 = new string[0];
-            string[] dirsAll4 = new string[0];
-            string[] dirsAll5 = new string[0];
-            string[] dirsAll6 = new string[0];
             string[] altDirectoriesList = new string[1024];
 
             // Get first directory that the current working directory is in
@@ -595,6 +590,12 @@ namespace ConsoleApplication1
             }
             foreach (string directory in dirsAll)
             {
+                // Each top-level folder collects its own nested folders
+                string[] dirsAll2 = new string[0];
+                string[] dirsAll3 = new string[0];
+                string[] dirsAll4 = new string[0];
+                string[] dirsAll5 = new string[0];
+                string[] dirsAll6 = new string[0];
                 if (directory != null)
                 {
                     // Each nested level goes one directory deeper, up to seven levels below the

@@ -147,6 +147,22 @@ namespace MissionScanner.Tests
         }
 
         [Fact]
+        public void scanOfManyNestedFoldersEndsBeforeTheWatchdog()
+        {
+            string folder = missionFolder();
+            for (int i = 0; i < 80; i++)
+            {
+                write(folder, "t" + i / 4 + "/b" + i % 4 + "/c/d/e/f/s.sqf", "x;\n");
+                Directory.CreateDirectory(Path.Combine(folder, "t" + i / 4, "b" + i % 4, "g", "d", "e"));
+            }
+
+            var (lines, code) = run(folder, "1\n6\n");
+            Assert.Contains("Total files (all file paths in mission directory) = 80", lines);
+            Assert.DoesNotContain("The program is taking too long to execute! Exiting out!", lines);
+            Assert.Equal(1, code);
+        }
+
+        [Fact]
         public void scanOfEmptyFolderFailsDependencies()
         {
             var (lines, code) = run(missionFolder(), "1\n6\n");
